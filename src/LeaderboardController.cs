@@ -8,6 +8,13 @@ public class RankBoard
 	public RankRow[] board;
 }
 
+[System.Serializable]
+public class RankRow
+{
+	public string name;
+	public string score;
+}
+
 public class LeaderboardController : MonoBehaviour
 {
 	private RankingPanel[] rankings;

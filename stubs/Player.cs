@@ -1,0 +1,4 @@
+internal static class Player
+{
+	static void Main() { }
+}
