@@ -32,9 +32,6 @@ public class MapController : MonoBehaviour
         plane.transform.position = pathData.startPoint;
         plane.transform.FollowPath(PATH, 4, FollowType.Once, FollowDirection.Forward).Flip(true);
 
-
-        StartCoroutine(StartDotting());
-
         //set destination on the map
         GameObject pins = GameObject.Find("Pins");
         // Pins for reached levels show their active sprite. Pins from nextLevel to 10 show only

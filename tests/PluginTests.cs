@@ -8,30 +8,24 @@ using Xunit;
 
 public class PluginTests
 {
-	internal static void Wait(float seconds)
-	{
-		for (int frames = (int)System.Math.Round(seconds * 60); frames > 0; frames--)
-			Engine.Step();
-	}
-
 	[Fact]
 	public void CooltimerCallsBackOnceAndIsRemovedAndSetAgainReplacesIt()
 	{
 		var go = new GameObject("Timer");
 		int calls = 0;
 		Cooltimer.Set(go.transform, 0.5f, () => calls++);
-		Wait(0.4f);
+		Player.Run("wait 0.4");
 		Assert.Equal(0, calls);
-		Wait(0.2f);
+		Player.Run("wait 0.2");
 		Assert.Equal(1, calls);
 		Assert.Null(go.GetComponent<Cooltimer>());
-		Wait(1);
+		Player.Run("wait 1");
 		Assert.Equal(1, calls);
 
 		int first = 0, second = 0;
 		Cooltimer.Set(go.transform, 1, () => first++);
 		Cooltimer.Set(go.transform, 0.2f, () => second++);
-		Wait(2);
+		Player.Run("wait 2");
 		Assert.Equal((0, 1), (first, second));
 	}
 
