@@ -51,7 +51,7 @@ public class LeaderboardController : MonoBehaviour
 		form.AddField("email", DataManager.email);
 		form.AddField("score", DataManager.score);
 
-		WWW www = new WWW("http://203.0.113.10/leaderboard.php", form);
+		WWW www = new WWW(DataManager.leaderboardUrl, form);
 		yield return www;
 
 		if(www.error != null)

@@ -26,7 +26,7 @@ public class LeaderboardTop5Controller : MonoBehaviour
 
 	System.Collections.IEnumerator SubmitData()
 	{
-		WWW www = new WWW("http://203.0.113.10/leaderboard.php");
+		WWW www = new WWW(DataManager.leaderboardUrl);
 		yield return www;
 
 		if(www.error != null)
