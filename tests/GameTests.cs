@@ -10,6 +10,7 @@ public class GameTests
 		Time.timeScale = 1;
 		DataManager.isSoundOn = true;
 		Utility.sfxManager.mute = Utility.bgmManager.mute = false;
+		DataManager.leaderboardUrl = "http://127.0.0.1:1/";
 	}
 
 	// Runs player commands and gives back what they print.
@@ -193,5 +194,23 @@ public class GameTests
 		Assert.True(GameObject.Find("3").GetComponent<SpriteRenderer>().enabled);
 		Run("wait 1");
 		Assert.Equal("game australia", Engine.scene);
+	}
+
+	[Fact]
+	public void FormRefusesAnEmptyFieldOrABadEmailSavesAGoodEntryAndEscapeLeavesUnsaved()
+	{
+		DataManager.name = DataManager.email = "";
+		var output = Run("load form", "type InputField Name=Ann", "click Button Submit");
+		Assert.Equal("Please fill all required fields", Text("Text Wrong"));
+		Assert.Contains("audio: wrong submission", output);
+		Run("type InputField Email=ann.example.com", "click Button Submit");
+		Assert.Equal("Wrong email format", Text("Text Wrong"));
+
+		Run("type InputField Email=ann@example.com", "key Escape");
+		Assert.Equal(("leaderboard", ""), (Engine.scene, DataManager.email));
+
+		output = Run("load form", "type InputField Name= Bo ", "type InputField Email=bo@example.com", "click Button Submit");
+		Assert.Contains("audio: correct submission", output);
+		Assert.Equal(("leaderboard", "Bo", "bo@example.com"), (Engine.scene, DataManager.name, DataManager.email));
 	}
 }
