@@ -14,7 +14,7 @@ public class GameTests
 	}
 
 	// Runs player commands and gives back what they print.
-	static string Run(params string[] lines)
+	internal static string Run(params string[] lines)
 	{
 		var console = System.Console.Out;
 		var output = new System.IO.StringWriter();
@@ -25,7 +25,7 @@ public class GameTests
 		return output.ToString();
 	}
 
-	static string Text(string name)
+	internal static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
 	}
@@ -138,7 +138,7 @@ public class GameTests
 		Run("load game turkey");
 		SuitcaseMover.instance.gameObject.SetActive(false);
 		GameController.instance.AddScore(30);
-		Run("wait 36");
+		Run("wait 37");
 		Assert.Equal("You ran out of time!\nYou just need 70 points!", Text("Lose Text"));
 
 		Run("load game turkey");
