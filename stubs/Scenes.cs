@@ -107,8 +107,10 @@ internal static class Scenes
 		});
 	}
 
+	// A round loaded by name plays as its level, as the map sets it on the way there.
 	static void Game(int level)
 	{
+		DataManager.nextLevel = level;
 		Camera();
 		Suitcase();
 		foreach (var text in new[] { "Time Text", "Target Text" })

@@ -171,7 +171,6 @@ public class GameTests
 	[Fact]
 	public void BonusRoundHasNoTargetOrHeartsAndWinsIntoTheForm()
 	{
-		DataManager.nextLevel = 10;
 		Run("load game uk");
 		Assert.False(Active("Life 1") || GameObject.Find("Target Text").GetComponent<Text>().enabled);
 		Run("wait 38");
