@@ -25,7 +25,7 @@ internal static class Scenes
 			Map();
 		else if (name == "form")
 			Form();
-		else if (name.StartsWith("leaderboard"))
+		else if (name == "leaderboard" || name == "leaderboard top5")
 			Leaderboard(name == "leaderboard top5");
 		else
 			Debug.Log("no scene named " + name);
