@@ -58,7 +58,8 @@ internal static class Scenes
 		Add<Camera>("Main Camera").gameObject.AddComponent<OrtoScaler>();
 	}
 
-	static void Suitcase()
+	// What the tutorial and the rounds share: the suitcase, the hearts and the score.
+	static void Field()
 	{
 		var suitcase = Add<SpriteRenderer>("Suitcase", null, 0, -4.5f).gameObject;
 		suitcase.AddComponent<BoxCollider2D>().size = new Vector2(3, 1);
@@ -91,7 +92,7 @@ internal static class Scenes
 	static void Tutorial()
 	{
 		Camera();
-		Suitcase();
+		Field();
 		Add<SpriteRenderer>("Panel");
 		for (int i = 1; i <= 4; i++)
 			Add<SpriteRenderer>("tutor" + i);
@@ -112,7 +113,7 @@ internal static class Scenes
 	{
 		DataManager.nextLevel = level;
 		Camera();
-		Suitcase();
+		Field();
 		foreach (var text in new[] { "Time Text", "Target Text" })
 			Add<Text>(text);
 		Add<Button>("Pause Button");
