@@ -55,6 +55,7 @@ public class OrtoScaler : MonoBehaviour
     }
 
     void OnEnable() {
+        m_CameraReference = GetComponent<Camera>();
         Handle();
     }
 
