@@ -131,16 +131,16 @@ public class TutorialController : MonoBehaviour {
 
 
         Debug.Log("get money");
-        GameObject go = (GameObject)Instantiate(money10, new Vector3(3, yTopBorder + 1, 0), Quaternion.identity);
+        Instantiate(money10, new Vector3(3, yTopBorder + 1, 0), Quaternion.identity);
         yield return new WaitForSeconds(2f);
-        go = (GameObject)Instantiate(money20, new Vector3(-3, yTopBorder + 1, 0), Quaternion.identity);
+        Instantiate(money20, new Vector3(-3, yTopBorder + 1, 0), Quaternion.identity);
         yield return new WaitForSeconds(2f);
-        go = (GameObject)Instantiate(money50, new Vector3(1.5f, yTopBorder + 1, 0), Quaternion.identity);
+        Instantiate(money50, new Vector3(1.5f, yTopBorder + 1, 0), Quaternion.identity);
 
         yield return new WaitForSeconds(2f);
 
         Debug.Log("avoid gremlin");
-        go = (GameObject)Instantiate(gremlin, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
+        GameObject go = Instantiate(gremlin, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
         // The 0.7 s delay lets the object fall into view before the hint is placed on it.
         yield return new WaitForSeconds(0.7f);
         tutor2.transform.position = go.transform.position;
@@ -158,7 +158,7 @@ public class TutorialController : MonoBehaviour {
         yield return new WaitForSeconds(2f);
 
         Debug.Log("avoid random object");
-        go = (GameObject)Instantiate(other, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
+        go = Instantiate(other, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
         yield return new WaitForSeconds(0.7f);
         tutor3.transform.position = go.transform.position;
         tutor3.SetActive(true);
@@ -173,7 +173,7 @@ public class TutorialController : MonoBehaviour {
         yield return new WaitForSeconds(2f);
 
         Debug.Log("get travel money card");
-        go = (GameObject)Instantiate(travel, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
+        go = Instantiate(travel, new Vector3(0, yTopBorder + 1, 0), Quaternion.identity);
         yield return new WaitForSeconds(0.7f);
         tutor4.transform.position = go.transform.position;
         tutor4.SetActive(true);
