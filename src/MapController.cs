@@ -14,9 +14,9 @@ public class MapController : MonoBehaviour
     void Awake()
     {
         dotLinePrefab = GameObject.Find("Line");
-        plane = ( GameObject.Find("Plane"));
-        planeLanding = (plane.transform.FindChild("Landing")).gameObject; 
-        planeFly = (plane.transform.FindChild("Fly")).gameObject;
+        plane = GameObject.Find("Plane");
+        planeLanding = plane.transform.FindChild("Landing").gameObject; 
+        planeFly = plane.transform.FindChild("Fly").gameObject;
         planeLanding.SetActive(false);
 
         //set start point 
@@ -37,9 +37,9 @@ public class MapController : MonoBehaviour
         // Pins for reached levels show their active sprite. Pins from nextLevel to 10 show only
         // the inactive one until landing swaps the current pin.
         for(int i=1;i<DataManager.nextLevel;i++)
-            ((pins.transform.FindChild(i+"_inactive")).GetComponent<SpriteRenderer>()).enabled=false;
+            pins.transform.FindChild(i+"_inactive").GetComponent<SpriteRenderer>().enabled=false;
         for (int i = DataManager.nextLevel; i <= 10; i++)
-            ((pins.transform.FindChild( i.ToString())).GetComponent<SpriteRenderer>()).enabled = false;
+            pins.transform.FindChild(i.ToString()).GetComponent<SpriteRenderer>().enabled = false;
 
         //dotting begin
         StartCoroutine(StartDotting());
@@ -63,8 +63,8 @@ public class MapController : MonoBehaviour
 
         //swap out last destination pin
         GameObject pins = GameObject.Find("Pins");
-        ((pins.transform.FindChild(DataManager.nextLevel + "_inactive")).GetComponent<SpriteRenderer>()).enabled = false;
-        ((pins.transform.FindChild(DataManager.nextLevel.ToString())).GetComponent<SpriteRenderer>()).enabled = true;
+        pins.transform.FindChild(DataManager.nextLevel + "_inactive").GetComponent<SpriteRenderer>().enabled = false;
+        pins.transform.FindChild(DataManager.nextLevel.ToString()).GetComponent<SpriteRenderer>().enabled = true;
 
         // The one-second wait matches the landing tween, so the plane settles before the scene
         // changes.
