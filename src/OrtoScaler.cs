@@ -64,9 +64,7 @@ public class OrtoScaler : MonoBehaviour
     #region Misc
 
     private void Handle() {
-        var fov = (m_ReferenceResolution.x / m_CameraReference.aspect) / m_ReferencePixelsPerUnit * 0.5f;
-        
-        m_CameraReference.orthographicSize = fov;
+        m_CameraReference.orthographicSize = (m_ReferenceResolution.x / m_CameraReference.aspect) / m_ReferencePixelsPerUnit * 0.5f;
     }
     #endregion
 }
